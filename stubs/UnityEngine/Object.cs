@@ -92,10 +92,6 @@ namespace UnityEngine {
 		public Renderer renderer {
 			get { return gameObject.renderer; }
 		}
-
-		public T GetComponent<T>() {
-			return gameObject.GetComponent<T>();
-		}
 	}
 
 	public class MonoBehaviour : Component {
