@@ -86,8 +86,12 @@ public class Host {
 		TileManager tileManager = manager.GetComponent<TileManager>();
 		string word = tileManager.currentString();
 		s += "word: " + word + ", " + tileManager.currentPoints() + " points, " + (wordList.GetComponent<WordList>().isWord(word) ? "a word" : "not a word") + "\n";
-		WordTile[] onBoard = GameObject.FindObjectsOfType<WordTile>().Where(w => w.gameObject.layer == LayerMask.NameToLayer("WordBoard")).OrderBy(w => w.transform.position.x).ToArray();
-		return s + "word board: " + string.Join(" ", onBoard.Select(w => w.getLetter()));
+		return s + "word board: " + string.Join(" ", wordBoardTiles().Select(w => w.getLetter()));
+	}
+
+	// The tiles on the "WordBoard" layer, left to right
+	public WordTile[] wordBoardTiles() {
+		return GameObject.FindObjectsOfType<WordTile>().Where(w => w.gameObject.layer == LayerMask.NameToLayer("WordBoard")).OrderBy(w => w.transform.position.x).ToArray();
 	}
 
 	static void Main(string[] args) {

@@ -124,8 +124,7 @@ public class GameTests {
 	public void wordBoardShowsWordCentred(string taps, string letters, float[] xs) {
 		Host host = play(taps.Split(','));
 		Assert.EndsWith("word board: " + letters, host.screen());
-		WordTile[] onBoard = Object.FindObjectsOfType<WordTile>().Where(w => w.gameObject.layer == LayerMask.NameToLayer("WordBoard")).ToArray();
-		Assert.Equal(xs, onBoard.Select(w => w.transform.position.x).OrderBy(x => x));
+		Assert.Equal(xs, host.wordBoardTiles().Select(w => w.transform.position.x));
 	}
 
 	[Fact]
