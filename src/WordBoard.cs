@@ -33,7 +33,7 @@ public class WordBoard : MonoBehaviour {
 		if(_numTiles == 1) {
 			_tilePositions.Add(_position);
 		}
-		else if(_numTiles % (2) == 0) {
+		else if(_numTiles % 2 == 0) {
 			Vector3 v = _position;
 			v.x -= WORD_BOARD_TILE_OFFSET / 2.0f;
 			Vector3 v2 = _position;
