@@ -11,10 +11,10 @@ public class WordList : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		char[] separators = {'\n', '\r'};
-		string[] arr = textFile.text.Split(separators);
+		string[] lines = textFile.text.Split(separators);
 		
-		foreach(string ss in arr) {
-			wordList[ss] = ss;
+		foreach(string line in lines) {
+			wordList[line] = line;
 		}
 	}
 
