@@ -38,8 +38,8 @@ public class GameTests {
 		Host host = play();
 		Tile[] tiles = Object.FindObjectsOfType<Tile>().Where(t => t.gameObject != host.spawner.GetComponent<SpawnTile>().tilePrefab).ToArray();
 		Assert.Equal(new string('3', 16), heights(host));
-		Assert.Equal(16 * 3, tiles.Length);
-		Assert.All(tiles, t => Assert.Equal(t.getDepthIndex() == 2, t.isInteractable));
+		Assert.Equal(16 * SpawnTile.STACK_HEIGHT, tiles.Length);
+		Assert.All(tiles, t => Assert.Equal(t.getDepthIndex() == SpawnTile.STACK_HEIGHT - 1, t.isInteractable));
 		Assert.All(tiles, t => Assert.Contains(t.getLetter(), SpawnTile.LETTERS));
 		Assert.True(tiles.Select(t => t.getLetter()).Distinct().Count() > 1);
 	}
